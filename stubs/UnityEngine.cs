@@ -83,9 +83,9 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName)
         {
-            var routine = (IEnumerator)Engine.Call(this, methodName);
-            coroutines.Add(new KeyValuePair<string, IEnumerator>(methodName, routine));
-            Engine.Resume(this, coroutines[coroutines.Count - 1]);
+            var routine = new KeyValuePair<string, IEnumerator>(methodName, (IEnumerator)Engine.Call(this, methodName));
+            coroutines.Add(routine);
+            Engine.Resume(this, routine);
         }
 
         public void StopCoroutine(string methodName)

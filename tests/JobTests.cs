@@ -34,9 +34,11 @@ public class JobTests
         }
     }
 
-    static bool Shown(string name) => Engine.objects.First(go => go.name == name).activeInHierarchy;
+    static GameObject Find(string name) => Engine.objects.First(go => go.name == name);
 
-    static bool AtEnd(string name) => ((DOTweenAnimation)Engine.objects.First(go => go.name == name).components[0]).atEnd;
+    static bool Shown(string name) => Find(name).activeInHierarchy;
+
+    static bool AtEnd(string name) => ((DOTweenAnimation)Find(name).components[0]).atEnd;
 
     [Fact]
     public void AdsStartUp_SetsConsentInitialisesAndCaches()
@@ -114,7 +116,7 @@ public class JobTests
         Assert.True(Shown("splashScreen"));
         Run("0.2");
         Assert.False(Shown("splashScreen"));
-        Engine.objects.First(go => go.name == "splashScreen").SetActive(true);
+        Find("splashScreen").SetActive(true);
         Run("8.8");
         Assert.True(Shown("splashScreen"));
         Run("0.2");
