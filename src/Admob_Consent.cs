@@ -30,7 +30,7 @@ public class Admob_Consent : MonoBehaviour
         }
         else
         {
-            Advertisements.Instance.SetUserConsent(true);
+            Advertisements.Instance.SetUserConsent(false);
             Advertisements.Instance.Initialize();
         }
     }

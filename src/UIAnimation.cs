@@ -335,11 +335,11 @@ public class UIAnimation : MonoBehaviour
     {
         if (PlayManager.instance.InfoPanel.activeInHierarchy)
         {
-            PlayManager.instance.InfoPanel.SetActive(true);
+            PlayManager.instance.InfoPanel.SetActive(false);
         }
         else
         {
-            PlayManager.instance.InfoPanel.SetActive(false);
+            PlayManager.instance.InfoPanel.SetActive(true);
         }
 
         InfoPanel.DOPlayForward();
@@ -405,7 +405,10 @@ public class UIAnimation : MonoBehaviour
             PlayManager.instance.SettingBack.SetActive(false);
         }
         screenNum = 2;
-        OnCompletePause();
+        if (Time.timeScale != 0)
+        {
+            OnCompletePause();
+        }
 
     }
 
@@ -547,7 +550,7 @@ public class UIAnimation : MonoBehaviour
 
         if (JobPage[0].hasOnComplete)
         {
-            PlayManager.instance.JobPanel.SetActive(false);
+            PlayManager.instance.JobPanel.SetActive(true);
         }
         screenNum = 4;
     }

@@ -44,7 +44,7 @@ public class JobTests
     public void AdsStartUp_SetsConsentInitialisesAndCaches()
     {
         Program.LoadScene("Home");
-        Assert.Contains("AdMob: user consent True", log.ToString());
+        Assert.Contains("AdMob: user consent False", log.ToString());
         Assert.Contains("AdMob: initialised", log.ToString());
         Assert.Contains("Chartboost: interstitial cached", log.ToString());
     }
@@ -205,6 +205,9 @@ public class JobTests
         Assert.False(Shown("FadePanel"));
         Run("InfoActive");
         Assert.True(AtEnd("InfoPanel"));
+        Assert.True(Play.InfoPanel.activeInHierarchy);
+        Run("InfoActive");
+        Assert.False(Play.InfoPanel.activeInHierarchy);
     }
 
     [Fact]
@@ -252,8 +255,11 @@ public class JobTests
         Assert.True(Shown("MiniMap"));
         Assert.False(Play.PauseGame);
         Assert.Equal(1, Time.timeScale);
-        Run("OnCompletePause");
+        UIAnimation.instance.SettingsPage[0].hasOnComplete = true;
+        Run("GarageToSettings");
         Assert.Equal(0, Time.timeScale);
+        Run("OnCompletePause");
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -278,6 +284,7 @@ public class JobTests
     public void JobPage_OpensAndGoesBackToDriving()
     {
         Program.LoadScene("PlayOne");
+        UIAnimation.instance.JobPage[0].hasOnComplete = true;
         Run("GameToJobPage");
         Assert.True(Shown("JobPanel"));
         Assert.True(AtEnd("JobPage"));
