@@ -88,8 +88,7 @@ public class UnityAdsExample : MonoBehaviour
                 else if (PlayerPrefs.GetInt("btnindex") == 4)
                 {
                     //Code for CoinX2
-                    int InIntegerResult = int.Parse(NewDropPoint.instance._toRb._rewards.ToString());
-                    PlayerPrefs.SetInt("MyMoney", PlayerPrefs.GetInt("MyMoney") + InIntegerResult);
+                    PlayerPrefs.SetInt("MyMoney", PlayerPrefs.GetInt("MyMoney") + NewDropPoint.instance._toRb._rewards);
                     NewDropPoint.instance._toRb._rewards = NewDropPoint.instance._toRb._rewards * 2;
                     PlayManager.instance.ExitToGame();
                 }
